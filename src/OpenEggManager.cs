@@ -71,8 +71,8 @@ public class OpenEggManager
 
     private Dictionary<OpenEggFrom, OpenEggPriceCfg> prices = new Dictionary<OpenEggFrom, OpenEggPriceCfg>
     {
-        { OpenEggFrom.NONE, new OpenEggPriceCfg { normalPrice = new Item(2, 100), superPrice = new Item(0, 30) } },
-        { OpenEggFrom.宠物, new OpenEggPriceCfg { normalPrice = new Item(3, 30), superPrice = new Item(3, 280) } },
+        { OpenEggFrom.NONE, new OpenEggPriceCfg { normalPrice = new Item((int)ItemID.COIN, 100), superPrice = new Item(0, 30) } },
+        { OpenEggFrom.宠物, new OpenEggPriceCfg { normalPrice = new Item((int)ItemID.DIAMOUND, 30), superPrice = new Item((int)ItemID.DIAMOUND, 280) } },
     };
 
     private Dictionary<OpenEggFrom, List<Item>> singleItems = new Dictionary<OpenEggFrom, List<Item>>

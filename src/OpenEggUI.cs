@@ -188,7 +188,7 @@ public class OpenEggUI : MonoBehaviour
         {
             configNormal.priceInMoney = mPrice.normalPrice.Count;
         }
-        else if (mPrice.normalPrice.itemId == 2) //当前只有金币和钻石两种价格吧
+        else if (mPrice.normalPrice.itemId == (int)ItemID.COIN) //当前只有金币和钻石两种价格吧
         {
             configNormal.priceInCoin = mPrice.normalPrice.Count;
             configNormal.priceInLess = mPrice.normalPrice.Count;
@@ -205,7 +205,7 @@ public class OpenEggUI : MonoBehaviour
         {
             configSuper.priceInMoney = mPrice.superPrice.Count;
         }
-        else if (mPrice.superPrice.itemId == 2)
+        else if (mPrice.superPrice.itemId == (int)ItemID.COIN)
         {
             configSuper.priceInCoin = mPrice.superPrice.Count;
             configSuper.priceInLess = mPrice.superPrice.Count;

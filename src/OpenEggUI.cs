@@ -369,7 +369,7 @@ public class OpenEggUI : MonoBehaviour
             if (ItemManager.instance.UseItem(itemId, cost))
             {
                 //强行模式/免费模式->消耗道具->走打开宝箱的流程
-                if ((int)itemId == (int)ItemID.DIAMOUND)
+                if (itemId == ItemID.DIAMOUND)
                 {
                     ActiveValueManager.instance.AddActivityValue(ActiveValueSrcID.抽奖界面);
                 }
@@ -391,7 +391,7 @@ public class OpenEggUI : MonoBehaviour
             else
             {
                 //固定的抽卡模式
-                PaymentManager.instance.StartBuyItem(-1, 1160, (int)eggType == 0 ? 1 : 2, OnBuyEggResult);
+                PaymentManager.instance.StartBuyItem(-1, 1160, eggType == EggType.Normal ? 1 : 2, OnBuyEggResult);
             }
 
             return;

@@ -320,12 +320,9 @@ public class OpenEggUI : MonoBehaviour
     {
         preType = eggType;
 
-        int eggId = 0;
         // Each source has two ids, one per egg type: for example source 3 with Advanced (1) gives
         // 3*2+1+1 = 8.
         eggId = (int)mOpenEggFrom * 2 + (int)eggType + 1;
-
-        this.eggId = eggId;
 
         LogSender.SaveIntentPayInfo(PayReason.抽奖, 1160, eggId, (int)mOpenEggFrom, PayPos.抽卡界面, "");
 
@@ -334,17 +331,14 @@ public class OpenEggUI : MonoBehaviour
         int cost = 0;
 
         PayConfigItem wantPay = null;
-        CallBack_Void wantOpenEgg;
 
         if (EggType.Normal == eggType)
         {
             wantPay = configNormal;
-            wantOpenEgg = OnNormalEgg;
         }
         else
         {
             wantPay = configSuper;
-            wantOpenEgg = OnSuperEgg;
         }
 
         ItemID itemId = 0;
@@ -479,9 +473,7 @@ public class OpenEggUI : MonoBehaviour
         }
 
 
-        var n = items.Count;
-
-        for (var i = 0; i < n; i++)
+        for (var i = 0; i < items.Count; i++)
         {
             var tmp = items[i];
 

@@ -396,17 +396,17 @@ public class OpenEggUI : MonoBehaviour
     }
 
 
-    private void OnBuyEggResult(bool flag, int param1, int param2)
+    private void OnBuyEggResult(bool paid, int itemId, int count)
     {
-        if (flag)
+        if (paid)
         {
             Retry(true);
         }
     }
 
-    private void OnBuyCurrencyResult(bool flag, int param, int param2)
+    private void OnBuyCurrencyResult(bool paid, int itemId, int count)
     {
-        if (flag)
+        if (paid)
         {
             Retry(false);
         }

@@ -4,4 +4,4 @@ public delegate int CallBack_I_Void();
 
 public delegate void CallBack_Void_B(bool flag);
 
-public delegate void CallBack_Void_B_I_I(bool flag, int param1, int param2);
+public delegate void CallBack_Void_B_I_I(bool paid, int itemId, int count);

@@ -87,8 +87,7 @@ public class OpenEggUI : MonoBehaviour
 
         // A rejected parameter falls back to a plain draw: the source becomes NONE and the item
         // and fragment ids become -1, so the reward banner is hidden.
-        bool validate = OpenEggManager.Instance.ValidateOpenEggParam(from, param.itemId);
-        if (!validate)
+        if (!OpenEggManager.Instance.ValidateOpenEggParam(from, param.itemId))
         {
             //参数有误，更改为正常抽卡
             from = OpenEggFrom.NONE;
@@ -456,8 +455,7 @@ public class OpenEggUI : MonoBehaviour
             //抽卡机上抽出来的都认为是可以随机的卡片，所以直接添加10个碎片在随机抽卡池子里面
 
             //而不再计数
-            var startCount = items.Count;
-            for (var i = startCount; i < 10; i++)
+            for (var i = items.Count; i < 10; i++)
             {
                 Item tmp = ItemManager.instance.CloneItem(mParam.fragmentId, 1);
 

@@ -432,21 +432,16 @@ public class OpenEggUI : MonoBehaviour
         eggTr.gameObject.SetActive(false);
 
         //获取奖励列表
-        PayConfigItem item;
-
         List<Item> items = new List<Item>();
 
         if (preType == EggType.Normal)
         {
-            item = configNormal;
             //从集合获取一个随机数值
 
             items.Add(OpenEggManager.Instance.GetSingleItem(mOpenEggFrom));
         }
         else
         {
-            item = configSuper;
-
             // The ten-draw takes the targeted pool's items and pads the list with single fragments
             // up to 10. A list of 10 or more gets no padding; a list of 7 gets 3 fragments.
             items = OpenEggManager.Instance.GetOpenEggItem(mOpenEggFrom, mParam.itemId).getItems();
@@ -457,13 +452,13 @@ public class OpenEggUI : MonoBehaviour
             //而不再计数
             for (var i = items.Count; i < 10; i++)
             {
-                Item tmp = ItemManager.instance.CloneItem(mParam.fragmentId, 1);
+                Item fragment = ItemManager.instance.CloneItem(mParam.fragmentId, 1);
 
-                tmp.Count = 1;
+                fragment.Count = 1;
 
                 // Random.Range with ints excludes the upper bound, so a fragment is never appended
                 // after the last item; with an empty list the first one goes at index 0.
-                items.Insert(UnityEngine.Random.Range(0, items.Count), tmp);
+                items.Insert(UnityEngine.Random.Range(0, items.Count), fragment);
             }
 
             // The pool cursor moves forward only on the ten-draw.
@@ -473,16 +468,16 @@ public class OpenEggUI : MonoBehaviour
 
         for (var i = 0; i < items.Count; i++)
         {
-            var tmp = items[i];
+            var reward = items[i];
 
             // An item id of -1 marks the targeted reward and is replaced by mParam.itemId before
             // it is granted.
-            if (tmp.itemId == -1)
+            if (reward.itemId == -1)
             {
-                tmp.itemId = mParam.itemId;
+                reward.itemId = mParam.itemId;
             }
 
-            ItemManager.instance.AddItem(tmp.itemId, tmp.Count);
+            ItemManager.instance.AddItem(reward.itemId, reward.Count);
 
         }
 
